@@ -15,7 +15,7 @@ using NinjaTrader.Core;
 using NinjaTrader.Gui.Chart;
 using System.Windows.Shapes;
 #region Custom added using references
-
+using NinjaTrader.NinjaScript.DrawingTools;
 #endregion
 #endregion
 //This namespace holds Indicators in this folder and is required. Do not change it. 
