@@ -47,7 +47,7 @@ namespace NinjaTrader.Example
 			{
 				int barsAgo = bars.Count - 1 - bar;
 				if (bars[bar].Time > sessionIterator.ActualSessionEnd.AddDays(-1))
-					Console.WriteLine(String.Join(",", bars[bar].Time.ToString("yyyy-MM-dd HH:mm"), bars[bar].Volume, indicator.UpVolume[barsAgo], indicator.DownVolume[barsAgo]
+					Console.WriteLine(String.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm},{1},{2},{3},{4},{5},{6}", bars[bar].Time, bars[bar].Volume, indicator.UpVolume[barsAgo], indicator.DownVolume[barsAgo]
 						, indicator.RelativeVol[barsAgo], indicator.FactorBar[barsAgo], indicator.FactorDay[barsAgo]));
 			}
 			foreach (var drawn in indicator.DrawObjects)

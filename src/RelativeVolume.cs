@@ -61,7 +61,6 @@ namespace NinjaTrader.NinjaScript.Indicators.GalveVan
 				
 			} else if (State == State.Configure)
 				{
-				sessionIterator = new SessionIterator(Bars);
 				if(Calculate == Calculate.OnPriceChange)
 			 	{
 					Draw.TextFixed(this, "NinjaScriptInfo", String.Format(Custom.Resource.NinjaScriptOnPriceChangeError, Name), TextPosition.BottomRight);
@@ -71,6 +70,7 @@ namespace NinjaTrader.NinjaScript.Indicators.GalveVan
 			} else if(State == State.DataLoaded)
 			{
 				daysOnChart = 0;
+				sessionIterator = new SessionIterator(Bars);
 				factorBar 	= new Series<double>(this);
 				factorDay 	= new Series<double>(this);
 			} else if (State == State.Historical)

@@ -72,10 +72,9 @@ namespace NinjaTrader.NinjaScript
 			OnStateChange();
 		}
 
-		// Does the host's part: the states that lead to the chart, then each bar, oldest first.
+		// Does the host's part: the states that lead to the chart, then each bar, oldest first. The bars load after Configure.
 		public void Run(Bars bars, Instrument instrument, ChartControl chartControl)
 		{
-			Bars			= bars;
 			Instrument		= instrument;
 			ChartControl	= chartControl;
 			Time			= new Series<DateTime>(this);
@@ -83,6 +82,7 @@ namespace NinjaTrader.NinjaScript
 			Close			= new Series<double>(this);
 			Volume			= new Series<double>(this);
 			SetState(State.Configure);
+			Bars			= bars;
 			SetState(State.DataLoaded);
 			SetState(State.Historical);
 			for (int bar = 0; bar < bars.Count; bar++)
