@@ -57,7 +57,7 @@ namespace NinjaTrader.NinjaScript.Indicators.GalveVan
 				AddPlot(new Stroke(Brushes.DarkCyan, 2), PlotStyle.Bar, Custom.Resource.VolumeUp);
 				AddPlot(new Stroke(Brushes.Crimson, 2), PlotStyle.Bar, Custom.Resource.VolumeDown);
 				AddPlot(new Stroke(Brushes.Goldenrod, 1), PlotStyle.Line, "Relative Volume");
-				AddLine(Brushes.DarkGray, (double)0, Custom.Resource.NinjaScriptIndicatorZeroLine);
+				AddLine(Brushes.DarkGray, 0, Custom.Resource.NinjaScriptIndicatorZeroLine);
 				
 			} else if (State == State.Configure)
 				{
@@ -103,7 +103,6 @@ namespace NinjaTrader.NinjaScript.Indicators.GalveVan
 			if (Time[0] > startDateRelativeVolume && daysOnChart >= LookBackDays)
 			{
 				double volumeSum 	= 0;
-				double averageVol 	= 0;
 				String factorBarTxt = "";
 				String factorDayTxt = "";
 				int nDays = 1;
@@ -122,8 +121,7 @@ namespace NinjaTrader.NinjaScript.Indicators.GalveVan
 						}
 						if(dayAdded == LookBackDays)
 						{
-							averageVol = volumeSum/LookBackDays;
-							RelativeVol[0] = averageVol;
+							RelativeVol[0] = volumeSum/LookBackDays;
 						}
 					}
 				}
